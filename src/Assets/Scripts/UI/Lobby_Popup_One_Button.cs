@@ -42,11 +42,11 @@ public class Lobby_Popup_One_Button : UIMaster
     #region button_event
     public void OnClickButton_OK()
     {
-
+        NJUtil.SendGameEvent(GameEventType.Close_UI, null, PrefabName.Lobby_Popup_One_Button);
     }
     public void OnClickButton_Close()
     {
-
+        NJUtil.SendGameEvent(GameEventType.Close_UI, null, PrefabName.Lobby_Popup_One_Button);
     }
     #endregion
 }

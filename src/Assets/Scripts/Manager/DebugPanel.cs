@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public static class DebugPanel
+{
+    public static void Log(string message)
+    {
+        Debug.Log(message);
+    }
+}
