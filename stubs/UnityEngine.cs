@@ -65,7 +65,6 @@ namespace UnityEngine
         internal bool prefabPart;   // stand-in's own: a built prefab's widget, holding whatever is asked of it
         bool active = true;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             this.name = name;
@@ -328,10 +327,7 @@ namespace UnityEngine
         public override string ToString() { return string.Format("RGBA({0}, {1}, {2}, {3})", r, g, b, a); }
     }
 
-    public struct Ray
-    {
-        public Vector3 origin;
-    }
+    public struct Ray { }
 
     public struct RaycastHit { }
 
@@ -339,7 +335,7 @@ namespace UnityEngine
     {
         public static Camera main { get; private set; }
         public Camera() { main = this; }
-        public Ray ScreenPointToRay(Vector3 position) { return new Ray { origin = position }; }
+        public Ray ScreenPointToRay(Vector3 position) { return new Ray(); }
     }
 
     // The stand-in has no layout: a tap reaches every collider that is showing.

@@ -18,6 +18,7 @@ public abstract class GameTest : IDisposable
     {
         Application.Quit();
         ADManager2.videoWatched = true;
+        Directory.Delete(Application.persistentDataPath, true);
     }
 
     protected static void Start()
