@@ -141,25 +141,13 @@ namespace UnityEngine
 
     public class Behaviour : Component
     {
-        bool isEnabled = true;
-        public bool enabled
-        {
-            get { return isEnabled; }
-            set
-            {
-                MonoBehaviour behaviour = this as MonoBehaviour;
-                bool wasOn = isEnabled && gameObject.activeInHierarchy;
-                isEnabled = value;
-                if (behaviour != null && behaviour.awake && wasOn != (value && gameObject.activeInHierarchy))
-                    behaviour.Call(value ? "OnEnable" : "OnDisable");
-            }
-        }
+        public bool enabled = true;
     }
 
     public class MonoBehaviour : Behaviour
     {
         internal static readonly List<MonoBehaviour> live = new List<MonoBehaviour>();
-        internal bool awake;
+        bool awake;
         readonly List<IEnumerator> routines = new List<IEnumerator>();
         readonly Dictionary<IEnumerator, float> resumeAt = new Dictionary<IEnumerator, float>();
 

@@ -20,6 +20,7 @@ public class ResultTests : GameTest
     {
         Info.highScore = 5000;
         Info.ownInterior.Add(0);
+        System.IO.File.WriteAllBytes(Application.persistentDataPath + "/ScreenShot.png", new byte[] { 137, 80, 78, 71, 13, 10, 26, 10, 0, 0, 0, 13, 73, 72, 68, 82, 0, 0, 0, 64, 0, 0, 0, 32 });
         InGame_Result result = OpenRound(1234, 57, 12, true);
 
         Assert.Equal("1,234", result.Label_Score.text);
@@ -29,6 +30,7 @@ public class ResultTests : GameTest
         Assert.Equal("Intern", result.Label_Level.text);
         Assert.Equal("5.0%", result.Label_Bonus.text);
         Assert.True(result.uiBonus.activeSelf);
+        Assert.Equal(64, result.Screen_Texture.mainTexture.width);
         Assert.Equal(1, Info.InGamePlaySuccNum);
         Assert.Equal("ingame_toilet_run", LastSound());
         Assert.Equal(1, Info.curMissionValue);

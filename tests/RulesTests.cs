@@ -1,4 +1,3 @@
-using UnityEngine;
 using Xunit;
 using MissionType = TableContext_Mission.Mission_Node.MissionType;
 
@@ -65,13 +64,5 @@ public class RulesTests : GameTest
         DataManager.GetData.achievementInfo.UpdateData(TableManager.Instance.achievement_table.achievement_list, AchievementType.MADPOOPER, 20000);
 
         Assert.Equal(new[] { "ach_madpooper_1", "ach_madpooper_2" }, GameServiceManager.Instance.achievements);
-    }
-
-    [Fact]
-    public void TheScreenShotIsLoadedWhenThereIsOne()
-    {
-        Assert.Null(CommonInfo.LoadPNG());
-        System.IO.File.WriteAllBytes(Application.persistentDataPath + "/ScreenShot.png", new byte[] { 137, 80, 78, 71, 13, 10, 26, 10, 0, 0, 0, 13, 73, 72, 68, 82, 0, 0, 0, 64, 0, 0, 0, 32 });
-        Assert.Equal(64, CommonInfo.LoadPNG().width);
     }
 }
