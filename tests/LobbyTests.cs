@@ -202,6 +202,8 @@ public class LobbyTests : GameTest
         Info.UpdateMission(TableContext_Mission.Mission_Node.MissionType.gameplay, 1);
         Lobby_Popup_Mission popup = Open<Lobby_Popup_Mission>(PrefabName.Lobby_Popup_Mission);
         Assert.False(popup.Button_Close.activeSelf);
+        PressEscape();
+        Assert.True(IsOpen(PrefabName.Lobby_Popup_Mission));
 
         SkipTutorial();
         popup.OnClickButton_Close();

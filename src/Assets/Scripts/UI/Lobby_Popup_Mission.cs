@@ -38,7 +38,7 @@ public class Lobby_Popup_Mission : UIMaster
 
     void Update()
     {
-        if (Input.GetKeyDown(KeyCode.Escape))
+        if (Input.GetKeyDown(KeyCode.Escape) && Button_Close.activeSelf)
         {
             OnClickButton_Close();
         }
