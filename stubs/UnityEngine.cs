@@ -440,7 +440,7 @@ namespace UnityEngine
 
     public static class Application
     {
-        public static string persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "unity3d", "Game");
+        public static string persistentDataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify), "unity3d", "Game");
         public static string openedURL;   // stand-in's own: the last URL opened
 
         public static void OpenURL(string url)
