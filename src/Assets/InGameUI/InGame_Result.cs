@@ -47,7 +47,7 @@ public class InGame_Result : UIMaster
 	private int					m_SkinIndex		= 0;
 	private int					RewardCoin		= 0;
 	private TimeSpan			remain2Time;
-	private TimeSpan			remain5Time;
+	private TimeSpan			remain10Time;
 
 	override public void Awake()
 	{
@@ -242,7 +242,7 @@ public class InGame_Result : UIMaster
 
 		Label_Income.gameObject.SetActive( false );
 		remain2Time = DataManager.GetData.commonInfo.InCome2Time - NJUtil.GetTime();
-		remain5Time = DataManager.GetData.commonInfo.InCome10Time - NJUtil.GetTime();
+		remain10Time = DataManager.GetData.commonInfo.InCome10Time - NJUtil.GetTime();
 		if( DataManager.GetData.commonInfo.isSubscription == true )
 		{
 			Label_Income.gameObject.SetActive( true );
@@ -260,7 +260,7 @@ public class InGame_Result : UIMaster
 				Label_Income.text = "X2";
 			}
 		}
-		else if( remain5Time.TotalSeconds > 0 )
+		else if( remain10Time.TotalSeconds > 0 )
 		{
 			Label_Income.gameObject.SetActive( true );
 			if( DataManager.GetData.commonInfo.isSubscription == true )
@@ -272,7 +272,7 @@ public class InGame_Result : UIMaster
 				Label_Income.text = "X10";
 			}
 		}
-		if( remain2Time.TotalSeconds > 0 && remain5Time.TotalSeconds > 0 )
+		if( remain2Time.TotalSeconds > 0 && remain10Time.TotalSeconds > 0 )
 		{
 			Label_Income.gameObject.SetActive( true );
 			if( DataManager.GetData.commonInfo.isSubscription == true )
