@@ -103,7 +103,7 @@ public class Lobby_Popup_AD_Reward : UIMaster
                         FaceBookManager.Instance.Send_FaceBookLog("Double pills");
 
                         DateTime EndTime = NJUtil.GetTime().AddSeconds(SaveCityData.value);
-                        DataManager.GetData.commonInfo.Update_CityBuff((int)SaveCityIndex, EndTime);
+                        DataManager.GetData.commonInfo.Update_CityBuff(SaveCityIndex, EndTime);
                         NJUtil.SendGameEvent(GameEventType.View_UnityAd, null, UnityAdsType.DoubleFill);
                     }
                     else
@@ -183,7 +183,7 @@ public class Lobby_Popup_AD_Reward : UIMaster
 
                         FaceBookManager.Instance.Send_FaceBookLog("Tap master");
 
-                        DataManager.GetData.commonInfo.Update_CityDeadly((int)SaveCityIndex, 1);
+                        DataManager.GetData.commonInfo.Update_CityDeadly(SaveCityIndex, 1);
                         NJUtil.SendGameEvent(GameEventType.View_UnityAd, null, UnityAdsType.Deadly);
                     }
                     else
@@ -201,7 +201,7 @@ public class Lobby_Popup_AD_Reward : UIMaster
                     {
                         this.buttonAd.enabled = true;
                         FaceBookManager.Instance.Send_FaceBookLog("Costume in stage");
-                        DataManager.GetData.commonInfo.Update_CityCostume((int)SaveCityIndex, 1);
+                        DataManager.GetData.commonInfo.Update_CityCostume(SaveCityIndex, 1);
                         NJUtil.SendGameEvent(GameEventType.View_UnityAd, null, UnityAdsType.Costume);
                     }
                     else
