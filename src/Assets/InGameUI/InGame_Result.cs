@@ -218,11 +218,11 @@ public class InGame_Result : UIMaster
 		Label_BestScore.text = string.Format("{0:0,0}", DataManager.GetData.commonInfo.highScore);
 
 		//획득 금화(계산중)
-		double m_SkinGold	= (double)(DataManager.GetData.commonInfo.GET_curCityFood() * 
-		                              DataManager.GetData.commonInfo.GetCityTable(cityindex).numtoton);
+		double gold	= DataManager.GetData.commonInfo.GET_curCityFood() * 
+		                              DataManager.GetData.commonInfo.GetCityTable(cityindex).numtoton;
 
-		m_SkinGold = DataManager.GetData.commonInfo.lastCoin;
-		Label_Gold.text = MonoSingleton<ConvertTool>.Instance.ConvertGold(m_SkinGold);
+		gold = DataManager.GetData.commonInfo.lastCoin;
+		Label_Gold.text = MonoSingleton<ConvertTool>.Instance.ConvertGold(gold);
 		DataManager.GetData.commonInfo.SaveCoin = DataManager.GetData.commonInfo.lastCoin;  // get gold to save
 
 		//HappyPoint초기화
@@ -325,7 +325,7 @@ public class InGame_Result : UIMaster
 
 		if( TutorialManager2.Use() == true )
 		{
-			if( (int)TutorialManager2.Instance.nowStep.value > (int)TutorialManager2.STEP.ViewIcon )
+			if( TutorialManager2.Instance.nowStep.value > TutorialManager2.STEP.ViewIcon )
 			{
 				DataManager.GetData.commonInfo.isAlarmActive = true;
 			}
@@ -427,13 +427,12 @@ public class InGame_Result : UIMaster
 				}
 				else
 				{
-					int[] sub = new int[2];
-					sub[0] = DataManager.GetData.commonInfo.citiesFood[cityindex] / 2;
+					int sub = DataManager.GetData.commonInfo.citiesFood[cityindex] / 2;
 
-					DataManager.GetData.commonInfo.citiesFood[cityindex] -= sub[0];
+					DataManager.GetData.commonInfo.citiesFood[cityindex] -= sub;
 					
-					DataManager.GetData.commonInfo.UpdatePlayerHappyPoint( sub[0] );
-					DataManager.GetData.commonInfo.UpdateCityHappyPoint( cityindex, sub[0] );
+					DataManager.GetData.commonInfo.UpdatePlayerHappyPoint( sub );
+					DataManager.GetData.commonInfo.UpdateCityHappyPoint( cityindex, sub );
 					
 					Instantiate(Resources.Load("Prefabs/"+ "HappyPoint") as GameObject, transform.parent);
 				}
